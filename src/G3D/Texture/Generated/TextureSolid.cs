@@ -1,0 +1,21 @@
+using System.Drawing;
+using System.Drawing.Imaging;
+
+namespace G3D.Texture.Generated
+{
+    public class TextureSolid : BitmapTexture
+    {
+        public TextureSolid(int Width, int Height, Color C)
+        {
+            // A bitmap of a single colour C, alpha included, uploaded once as a Width by Height
+            // texture.
+            Bitmap B = new Bitmap(Width, Height, PixelFormat.Format32bppArgb);
+            using (Graphics G = Graphics.FromImage(B))
+            {
+                G.FillRectangle(new SolidBrush(C), new Rectangle(0, 0, Width, Height));
+            }
+
+            SetBitmap(B);
+        }
+    }
+}

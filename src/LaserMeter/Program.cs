@@ -6,6 +6,17 @@ using LaserMeter.Protocol;
 
 namespace LaserMeter
 {
+    static class Program
+    {
+        [STAThread]
+        static void Main(string[] Args)
+        {
+            fMain.Emulator = Args.Contains("-emulator");
+            fMain.ResetConfig = Args.Contains("-reset");
+            Application.EnableVisualStyles();
+            Application.Run(Args.Contains("-service") ? new fMain(true) : new fMain());
+        }
+    }
 
     public class fMain : Form
     {
@@ -719,6 +730,7 @@ namespace LaserMeter
             | AnchorStyles.Right)));
             this.baseGraphControl1.Autoscale = true;
             this.baseGraphControl1.BackColor = System.Drawing.Color.Black;
+            this.baseGraphControl1.ContextMenuStrip = this.mWavelength;
             this.baseGraphControl1.FromTime = 0D;
             this.baseGraphControl1.Graphic = null;
             this.baseGraphControl1.Language = "Lang: EN";
@@ -744,6 +756,7 @@ namespace LaserMeter
             this.baseGraphControl1.Window = 10D;
             this.baseGraphControl1.OnPowerBarClick += new System.EventHandler(this.baseGraphControl1_OnPowerBarClick);
             this.baseGraphControl1.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.baseGraphControl1_MouseDoubleClick);
+            this.baseGraphControl1.MouseDown += new System.Windows.Forms.MouseEventHandler(this.graph1_MouseDown);
             // 
             // bWL
             // 
@@ -870,7 +883,7 @@ namespace LaserMeter
         private void AutodetectLang()
         {
             var l = Cfg.GetParam("lang");
-            bool IsRussian = (l.CompareTo("ru") == 0);
+            bool IsRussian = (l == "ru");
             Languages.Selected = IsRussian ? "ru-RU" : "en-US";
         }
 

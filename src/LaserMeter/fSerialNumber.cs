@@ -61,7 +61,7 @@ namespace LaserMeter
 
         private void Localize(LangSelector Lang)
         {
-            Text = Lang.GetText("fPower.Text");
+            Text = Lang.GetText("fSerialNumber.Text");
             bCancel.Text = Lang.GetText("bCancel.Text");
             l1.Text = Lang.GetText("fSerialNumber.l1.Text");
             bAuto.Text = Lang.GetText("fSerialNumber.bAuto.Text");

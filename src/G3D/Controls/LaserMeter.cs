@@ -89,7 +89,7 @@ namespace G3D.Controls
                     catch (Exception) { return; } // pro pripad vypnuti je lepsi vynechat chybu
                     if (ReadBitmap)
                     {
-                        BitmapData BitLock = ReadedBitmap.LockBits(ClientRectangle, ImageLockMode.WriteOnly, PixelFormat.Format24bppRgb);
+                        BitmapData BitLock = ReadedBitmap.LockBits(ClientRectangle, ImageLockMode.WriteOnly, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
                         GL.ReadPixels(0, 0, ReadedBitmap.Width, ReadedBitmap.Height, OpenTK.Graphics.OpenGL.PixelFormat.Bgr, OpenTK.Graphics.OpenGL.PixelType.UnsignedByte, BitLock.Scan0);
                         ReadedBitmap.UnlockBits(BitLock);
                         // ReadPixels fills rows bottom-up, and Rotate180FlipX equals a vertical

@@ -38,7 +38,7 @@ namespace G3D.Text
             GL.PushAttrib(AttribMask.TextureBit);
             GL.PushAttrib(AttribMask.LightingBit);
             GL.Enable(EnableCap.Blend);
-            GL.BlendFunc(BlendingFactor.SrcAlpha, BlendingFactor.OneMinusSrcAlpha);
+            GL.BlendFunc(BlendingFactorSrc.SrcAlpha, BlendingFactorDest.OneMinusSrcAlpha);
             GL.Disable(EnableCap.Lighting);
             GL.Disable(EnableCap.DepthTest);
             GL.Enable(EnableCap.Texture2D);

@@ -50,6 +50,8 @@ namespace LaserMeter.Graph
 		{
 			mSamples.Clear();
 			mFiltered.Clear();
+			mAveraged.Clear();
+			averager = new Averager();
 			// The next block then spans a full ReductionFactor samples.
 			mCountdown = mReductionFactor;
 

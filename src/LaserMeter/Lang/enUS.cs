@@ -109,6 +109,7 @@ namespace LaserMeter.Lang
             AddItem("fWaveCalibration.InvalidFileText", "Invalid file format");
             AddItem("fWaveCalibration.dOpen.Title", "Open wavelength calibration file");
             AddItem("fWaveCalibration.dSave.Title", "Write wavelength calibration file");
+            AddItem("fSerialNumber.Text", "Serial number");
             AddItem("fSerialNumber.l1.Text", "Serial number:");
             AddItem("fSerialNumber.bAuto.Text", "Autoassign");
             AddItem("fAbout.Text", "About");

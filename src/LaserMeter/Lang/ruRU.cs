@@ -109,6 +109,7 @@ namespace LaserMeter.Lang
             AddItem("fWaveCalibration.InvalidFileText", "Ошибка формата файла");
             AddItem("fWaveCalibration.dOpen.Title", "Открыть файл калибровки длин волн");
             AddItem("fWaveCalibration.dSave.Title", "Сохранить файл калибровки длин волн");
+            AddItem("fSerialNumber.Text", "Серийный номер");
             AddItem("fSerialNumber.l1.Text", "Серийный номер:");
             AddItem("fSerialNumber.bAuto.Text", "Автоматически");
             AddItem("fAbout.Text", "О программе");

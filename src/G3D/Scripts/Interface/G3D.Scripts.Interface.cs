@@ -1,5 +1,4 @@
 using OpenTK;
-using G3D.Geometry3D;
 
 namespace G3D.Scripts.Interface
 {

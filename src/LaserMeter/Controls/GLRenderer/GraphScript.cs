@@ -20,7 +20,7 @@ namespace LaserMeter.Controls.GLRenderer
             // Alpha test plus SrcAlpha blending lets the transparent text background drop out.
             GL.Enable(EnableCap.AlphaTest);
             GL.Enable(EnableCap.Blend);
-            GL.BlendFunc(BlendingFactor.SrcAlpha, BlendingFactor.OneMinusSrcAlpha);
+            GL.BlendFunc(BlendingFactorSrc.SrcAlpha, BlendingFactorDest.OneMinusSrcAlpha);
 
             GL.ClearColor(Color.White);
             GL.Color3(Color.White);

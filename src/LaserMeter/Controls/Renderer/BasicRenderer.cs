@@ -7,11 +7,10 @@ using System.Windows.Forms;
 using Extension.Graphics;
 using Extension.Number;
 using LaserMeter.Controls.MyGraphics;
-using LaserMeter.Measurements;
-using Graph = LaserMeter.Controls.MyGraphics.Graph;
-
 namespace LaserMeter.Controls.Renderer
 {
+    using Graph = LaserMeter.Controls.MyGraphics.Graph;
+
     /// <summary>
     /// Draws the chart frame: unit labels, time gridlines along X and power gridlines along Y, for
     /// the window FromTime..ToTime and mMinPower..mMaxPower.

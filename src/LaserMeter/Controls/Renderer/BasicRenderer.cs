@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using Extension.Graphics;
 using Extension.Number;
 using LaserMeter.Controls.MyGraphics;
+
 namespace LaserMeter.Controls.Renderer
 {
     using Graph = LaserMeter.Controls.MyGraphics.Graph;

@@ -33,6 +33,8 @@ namespace LaserMeter.Controls.PartedObject
         private double mProgressValue = 0;
         private Pen mFramePen = new Pen(Color.Gray);
         private Pen mBarPen = new Pen(Color.Black);
+        private object mDrawLocker = new object();
+        private bool mDisposed = false;
 
         public double MaxPower = 1;
         public double Power = 0;
@@ -105,7 +107,19 @@ namespace LaserMeter.Controls.PartedObject
             lock (mColors) return mColors.TryGetValue(Name, out C) ? C : Color.White;
         }
 
+        /// <summary>
+        /// The control's drawing thread may be inside a frame when the UI thread disposes this, so
+        /// the two take turns and nothing is drawn once disposed.
+        /// </summary>
         public void DrawImage(MyGraphics.Graph G, Rectangle Clip)
+        {
+            lock (mDrawLocker)
+            {
+                if (!mDisposed) DrawParts(G);
+            }
+        }
+
+        private void DrawParts(MyGraphics.Graph G)
         {
             Rectangle Client = new Rectangle(0, 0, G.Width, G.Height);
             G.Clear(Color.White);
@@ -148,9 +162,13 @@ namespace LaserMeter.Controls.PartedObject
 
         public virtual void Dispose()
         {
-            mPowerFont.Dispose();
-            mFramePen.Dispose();
-            mBarPen.Dispose();
+            lock (mDrawLocker)
+            {
+                mDisposed = true;
+                mPowerFont.Dispose();
+                mFramePen.Dispose();
+                mBarPen.Dispose();
+            }
         }
     }
 }

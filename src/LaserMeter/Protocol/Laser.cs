@@ -22,6 +22,7 @@ namespace LaserMeter.Protocol
         private bool mRunning = false;
         private int mWavelength = 500;
         private int mSelectedPower = 0;
+        private ADCCal mCal = null;
 
         public Laser(Connection C)
         {
@@ -45,13 +46,14 @@ namespace LaserMeter.Protocol
 
         /// <summary>
         /// The meter's full range in mW, MaxPower × 10^Precision from its ADC calibration, or 0
-        /// when the calibration can't be read.
+        /// when the calibration can't be read. The calibration last read is reused, so the
+        /// progress bar does not query the meter on every sample.
         /// </summary>
         public int FullPower
         {
             get
             {
-                ADCCal C = mC.getADCCalibration();
+                ADCCal C = mCal ?? getADCCalibration();
                 return C != null ? Convert.ToInt32(C.MaxPower * Math.Pow(10d, C.Precision)) : 0;
             }
         }
@@ -81,8 +83,14 @@ namespace LaserMeter.Protocol
             onStopped?.Invoke(this, new EventArgs());
         }
 
-        public ADCCal getADCCalibration() => mC.getADCCalibration();
-        public void setADCCalibration(ADCCal C) => mC.setADCCalibration(C);
+        public ADCCal getADCCalibration() => mCal = mC.getADCCalibration();
+
+        public void setADCCalibration(ADCCal C)
+        {
+            mC.setADCCalibration(C);
+            mCal = null;
+        }
+
         public WLCal getWavelengthCalibration() => mC.getWavelengthCalibration();
         public void setWavelengthCalibration(int[] Wavelength, int[] Data) => mC.setWavelengthCalibration(Wavelength, Data);
         public DeviceInfo GetDeviceInfo() => mC.getDeviceInfo();

@@ -15,7 +15,8 @@ namespace G3D.Controls
     {
         /// <summary>
         /// Hands a bitmap to the render thread and spins until that thread clears ReadBitmap after
-        /// its next swap. Returns null when drawing is off or the control is gone.
+        /// its next swap. Returns null when drawing is off, the control is gone or the render
+        /// thread has ended, before or while waiting.
         /// </summary>
         public Bitmap GetScreenshot()
         {
@@ -27,8 +28,9 @@ namespace G3D.Controls
                 // reads it as soon as it sees the flag.
                 ReadedBitmap = new Bitmap(Width, Height);
                 ReadBitmap = true;
-                while (ReadBitmap) System.Threading.Thread.Sleep(0);
-                Bitmap Out = ReadedBitmap;
+                while (ReadBitmap && DrawingEnabled && ControlExists && DrawingThread.IsAlive) System.Threading.Thread.Sleep(0);
+                Bitmap Out = ReadBitmap ? null : ReadedBitmap;
+                ReadBitmap = false;
                 ReadedBitmap = null;
                 return Out;
             }
@@ -39,7 +41,7 @@ namespace G3D.Controls
         protected bool DrawingEnabled = true;
         bool ControlExists = false;
 
-        bool ReadBitmap = false;
+        volatile bool ReadBitmap = false;
         Bitmap ReadedBitmap = null;
         /// <summary>
         /// The mode is 32-bit color, 24-bit depth, 8-bit stencil and 4 samples, and the render
@@ -86,7 +88,7 @@ namespace G3D.Controls
                     PaintThread();
                     OpenTK.Graphics.OpenGL.GL.Flush();
                     try { context.SwapBuffers(); }
-                    catch (Exception) { return; } // pro pripad vypnuti je lepsi vynechat chybu
+                    catch (Exception) { break; } // pro pripad vypnuti je lepsi vynechat chybu
                     if (ReadBitmap)
                     {
                         BitmapData BitLock = ReadedBitmap.LockBits(ClientRectangle, ImageLockMode.WriteOnly, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
@@ -101,6 +103,7 @@ namespace G3D.Controls
                 // Limits the loop to about 100 passes per second at most.
                 System.Threading.Thread.Sleep(10);
             }
+            context.Dispose();
         }
         protected virtual void PaintThread()
         {

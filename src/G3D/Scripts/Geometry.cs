@@ -66,14 +66,14 @@ namespace G3D.Scripts
                     z = r + rb * System.Math.Cos(2 * i * System.Math.PI / nph) * System.Math.Cos(2 * j * System.Math.PI / nks);
                     double x2 = x + rb * System.Math.Sin(2 * i * System.Math.PI / nph) * System.Math.Cos(2 * j * System.Math.PI / nks);
                     double y2 = y + rb * System.Math.Sin(2 * j * System.Math.PI / nks);
-                    GL.Normal3(z, x2, y2);
+                    SetNormal(z - r, x2 - x, y2 - y);
                     GL.TexCoord2((double)i / (double)nph, (double)j / (double)nks);
                     GL.Vertex3(z, x2, y2);
 
                     z = r + rb * System.Math.Cos(2 * i * System.Math.PI / nph) * System.Math.Cos(2 * (j + 1) * System.Math.PI / nks);
                     x2 = x + rb * System.Math.Sin(2 * i * System.Math.PI / nph) * System.Math.Cos(2 * (j + 1) * System.Math.PI / nks);
                     y2 = y + rb * System.Math.Sin(2 * (j + 1) * System.Math.PI / nks);
-                    GL.Normal3(z, x2, y2);
+                    SetNormal(z - r, x2 - x, y2 - y);
                     GL.TexCoord2((double)i / (double)nph, (double)(j + 1) / (double)nks);
                     GL.Vertex3(z, x2, y2);
                 }

@@ -41,8 +41,10 @@ namespace G3D.Text
             using (Graphics G = Graphics.FromImage(mBitmap))
             {
                 G.TextRenderingHint = TextRenderingHint.AntiAlias;
-                G.FillRectangle(new SolidBrush(Color.FromArgb(0, C)), new Rectangle(0, 0, Size.Width, Size.Height));
-                G.DrawString(Text, mFont, new SolidBrush(C), 0, 0);
+                using (SolidBrush Back = new SolidBrush(Color.FromArgb(0, C)))
+                    G.FillRectangle(Back, new Rectangle(0, 0, Size.Width, Size.Height));
+                using (SolidBrush Fore = new SolidBrush(C))
+                    G.DrawString(Text, mFont, Fore, 0, 0);
             }
 
             return mBitmap;
@@ -52,9 +54,10 @@ namespace G3D.Text
         {
             Size Size = getTextSize(Text);
 
-            // The width grows by twice the outline width, so 100 px of text with a 3 px outline
-            // gives 106 px. The height is not enlarged.
-            Bitmap mBitmap = new Bitmap(Convert.ToInt32(Size.Width + OutlineWidth * 2f), Size.Height);
+            // The width and height grow by twice the outline width, so 100 px of text with a 3 px
+            // outline gives 106 px, and the path is drawn that far in, so no side of the stroke is
+            // clipped.
+            Bitmap mBitmap = new Bitmap(Convert.ToInt32(Size.Width + OutlineWidth * 2f), Convert.ToInt32(Size.Height + OutlineWidth * 2f));
 
             using (Graphics G = Graphics.FromImage(mBitmap))
             {
@@ -66,19 +69,23 @@ namespace G3D.Text
                 // before the path is drawn.
                 G.CompositingMode = System.Drawing.Drawing2D.CompositingMode.SourceCopy;
 
-                G.FillRectangle(new SolidBrush(Color.FromArgb(0, O)), 0, 0, mBitmap.Width, mBitmap.Height);
+                using (SolidBrush Back = new SolidBrush(Color.FromArgb(0, O)))
+                    G.FillRectangle(Back, 0, 0, mBitmap.Width, mBitmap.Height);
 
                 GraphicsPath Path = new GraphicsPath();
-                Path.AddString(Text, mFont.FontFamily, (int)(0), mFont.Height * 0.91f, new Point(0, 0), new StringFormat());
+                using (StringFormat Format = new StringFormat())
+                    Path.AddString(Text, mFont.FontFamily, (int)(0), mFont.Height * 0.91f, new Point(Convert.ToInt32(OutlineWidth), Convert.ToInt32(OutlineWidth)), Format);
 
                 G.CompositingMode = System.Drawing.Drawing2D.CompositingMode.SourceOver;
 
                 // The outline is stroked before the fill, so the fill covers the inner half of the
                 // stroke.
                 if (OutlineWidth > 0)
-                    G.DrawPath(new Pen(O, OutlineWidth), Path);
+                    using (Pen Outline = new Pen(O, OutlineWidth))
+                        G.DrawPath(Outline, Path);
 
-                G.FillPath(new SolidBrush(C), Path);
+                using (SolidBrush Fore = new SolidBrush(C))
+                    G.FillPath(Fore, Path);
 
                 Path.Dispose();
             }

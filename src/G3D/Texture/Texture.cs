@@ -53,9 +53,12 @@ namespace G3D.Texture
 
         public void Release()
         {
-            // Does nothing if Create never ran.
+            // Does nothing if Create never ran or the texture was already released.
             if (iId != -1)
+            {
                 GL.DeleteTexture(iId);
+                iId = -1;
+            }
         }
 
         public virtual void Dispose()

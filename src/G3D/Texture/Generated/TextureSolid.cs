@@ -12,7 +12,8 @@ namespace G3D.Texture.Generated
             Bitmap B = new Bitmap(Width, Height, PixelFormat.Format32bppArgb);
             using (Graphics G = Graphics.FromImage(B))
             {
-                G.FillRectangle(new SolidBrush(C), new Rectangle(0, 0, Width, Height));
+                using (SolidBrush Fill = new SolidBrush(C))
+                    G.FillRectangle(Fill, new Rectangle(0, 0, Width, Height));
             }
 
             SetBitmap(B);

@@ -109,6 +109,7 @@ namespace GenericHid
 
 
 
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         private void FindDevice()
         {
             string[] deviceFound = new string[128];
@@ -258,7 +259,7 @@ namespace GenericHid
 
         public bool Connected
         {
-            get { return (hidHandle != null) && (!hidHandle.IsInvalid); }
+            get { return (hidHandle != null) && (!hidHandle.IsInvalid) && (!hidHandle.IsClosed); }
         }
 
         public bool Available

@@ -95,13 +95,14 @@ namespace LaserMeter.Link
         public SignalGenerator(int Period, int MaxPower)
         {
             this.MaxPower = MaxPower;
+            this.Period = Period;
         }
 
         public override double GetNext()
         {
             long mp = Convert.ToInt64(MaxPower);
-            // T cycles through 0..499. The output is 0 up to T = 10, then MaxPower·k^0.1. For
-            // example, T = 260 gives k = 0.5 and about 0.933·MaxPower.
+            // T cycles through 0..Period-1. The output is 0 up to T = 10, then MaxPower·k^0.1. For
+            // example, with Period 500, T = 260 gives k = 0.5 and about 0.933·MaxPower.
             int T = Time % Period;
             Time++;
             if( T> Start)

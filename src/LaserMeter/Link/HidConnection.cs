@@ -110,7 +110,7 @@ namespace LaserMeter.Link
         {
             byte[] calibration = ReadFeature(4);
             byte[] wl = ReadFeature(3);
-            if (calibration != null)
+            if (calibration != null && wl != null)
             {
                 WLCalibration C = new WLCalibration(wl.ReadArrayFrom(1));
                 WLCalibration D = new WLCalibration(calibration.ReadArrayFrom(1));

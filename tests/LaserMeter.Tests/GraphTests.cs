@@ -54,6 +54,60 @@ namespace LaserMeter.Tests
         }
 
         [Fact]
+        public void TextTexturesAreKeptApartByColourAndLayout()
+        {
+            var Probe = new GLProbe { Dock = System.Windows.Forms.DockStyle.Fill };
+            var Form = new System.Windows.Forms.Form();
+            Form.Controls.Add(Probe);
+            object[] Got = null;
+            Exception Failure = null;
+            Probe.OnFrame = G =>
+            {
+                try
+                {
+                    var F = SystemFonts.DefaultFont;
+                    Got = new[]
+                    {
+                        App.Call(G, "GetString", "5", F, Color.Black), App.Call(G, "GetString", "5", F, Color.Black), App.Call(G, "GetString", "5", F, Color.Red),
+                        App.Call(G, "GetString", "5", F, Color.Black, new RectangleF(0, 0, 40, 20), null), App.Call(G, "GetString", "5", F, Color.Black, new RectangleF(0, 0, 80, 20), null),
+                    };
+                }
+                catch (Exception E) { Failure = E; }
+            };
+            Form.Show();
+            try { App.Pump(() => Got != null || Failure != null); }
+            finally { Form.Close(); }
+            Assert.Null(Failure);
+            Assert.Same(Got[0], Got[1]);
+            Assert.Equal(4, Got.Skip(1).Distinct().Count());
+        }
+
+        /// <summary>
+        /// Hands the next OpenGL frame's drawing surface to OnFrame, on the control's drawing thread.
+        /// </summary>
+        class GLProbe : Controls.BaseGraphGLControl
+        {
+            public Action<GraphGL> OnFrame;
+            protected override void DrawImage(Controls.MyGraphics.Graph G, Rectangle Clip)
+            {
+                var A = OnFrame;
+                OnFrame = null;
+                A?.Invoke((GraphGL)G);
+            }
+        }
+
+        [Fact]
+        public void BlocksFollowOnWhenTheReductionFactorChanges()
+        {
+            var Data = new Graph.Graphic();
+            for (int i = 0; i < 7; i++) Data.Add(i * 100, i);
+            Data.ReductionFactor = 3;
+            Data.Add(700, 7);
+            Data.Add(800, 8);
+            Assert.Equal(new[] { 1d, 4d, 7d }, Data.getSamples().Select(S => S.Power));
+        }
+
+        [Fact]
         public void ClearStartsTheAverageAfresh()
         {
             var Data = new Graph.Graphic();

@@ -200,12 +200,14 @@ namespace LaserMeter.Tests
             var F = App.Open();
             var L = App.Get<Protocol.Laser>(F, "mL");
             var C = App.Get<Link.Connection>(F, "mHid");
+            var Drag = App.Get<System.Timers.Timer>(GraphOf(F), "mT");
             App.Get<Button>(F, "bStart").PerformClick();
             Assert.True(C.IsRunning());
             App.Click(F, "mFileExit_Click");
             App.Pump(() => F.IsDisposed);
             Assert.False(L.Running);
             Assert.False(C.IsRunning());
+            Assert.False(Drag.Enabled);
         }
     }
 }

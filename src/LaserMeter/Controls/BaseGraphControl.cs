@@ -47,6 +47,7 @@ namespace LaserMeter.Controls
 				DrawImage(G, new Rectangle(0, 0, Width, Height));
 			}
 			I.Save(FileName);
+			I.Dispose();
 		}
 
 		#region Public
@@ -353,6 +354,7 @@ namespace LaserMeter.Controls
 
 		protected override void Dispose(bool disposing)
 		{
+			mT.Dispose();
 			PowerGraph.Dispose();
 			base.Dispose(disposing);
 		}

@@ -59,6 +59,7 @@ namespace LaserMeter.Controls
 				DrawImage(G, new Rectangle(0, 0, Width, Height));
 			}
 			I.Save(FileName);
+			I.Dispose();
 		}
 
 		#region Public
@@ -419,7 +420,10 @@ namespace LaserMeter.Controls
 
 		protected override void Dispose(bool disposing)
 		{
+			mT.Dispose();
 			PowerGraph.Dispose();
+			BaseGraph.Dispose();
+			BaseBmp.Dispose();
 			base.Dispose(disposing);
 		}
 

@@ -63,18 +63,17 @@ namespace LaserMeter.Graph
 			mFiltered.Clear();
 			// Blocks end at indexes factor-1, 2*factor-1 and so on. With factor 3 and 7 samples,
 			// points cover 0..2 and 3..5, and sample 6 waits.
-			mCountdown = mReductionFactor - 1;
+			// The countdown is left as Add expects it: the samples still missing from the next block.
+			mCountdown = mReductionFactor;
 
 			for (int i = 0; i < mSamples.Count; i++)
 			{
-				if (mCountdown == 0)
+				if (--mCountdown == 0)
 				{
 					int c = mSamples.Count;
-					mCountdown = mReductionFactor - 1;
+					mCountdown = mReductionFactor;
 					mFiltered.Add(CalcAveragePoint(mSamples, i - mReductionFactor + 1, i));
 				}
-				else
-					mCountdown--;
 			}
 		}
 		public void Add(int Time, double Power)

@@ -143,9 +143,8 @@ namespace LaserMeter.Controls.MyGraphics
             {
                 // Scans a snapshot so the list can be changed elsewhere while matching.
                 var Array = Strings.ToArray();
-                // The cache key is text and font only; colour is not compared, so the same text in
-                // another colour returns the first cached texture.
-                foreach (var T in Array) if ((T.Text.CompareTo(S) == 0) && (T.F == F)) return T;
+                // Only point-placed entries match here, as their bitmap is sized to the text.
+                foreach (var T in Array) if ((T.Text.CompareTo(S) == 0) && (T.F == F) && (T.C == C) && T.Size.IsEmpty) return T;
             }
 
             var NewF = new Font(F.FontFamily, F.Size, FontStyle.Regular);
@@ -161,11 +160,11 @@ namespace LaserMeter.Controls.MyGraphics
                 // The ARGB value 0xffffff has alpha 0, so the background is fully transparent and
                 // only the glyphs blend over the graph.
                 g.Clear(Color.FromArgb(0xffffff));
-                g.DrawString(S, F, new SolidBrush(C), 0, 0);
+                using (var B = new SolidBrush(C)) g.DrawString(S, F, B, 0, 0);
             }
 
             var Texture = new BitmapTexture(Img);
-            var NT = new StringTexture(S, F, Texture);
+            var NT = new StringTexture(S, F, Texture) { C = C };
             lock (Strings) { Strings.Add(NT); }
             return NT;
         }
@@ -175,9 +174,7 @@ namespace LaserMeter.Controls.MyGraphics
             lock (Strings)
             {
                 var Array = Strings.ToArray();
-                // This overload also ignores colour and layout size: the same text and font reuse
-                // a texture made for a different rectangle or format.
-                foreach (var T in Array) if ((T.Text.CompareTo(S) == 0)) { if (T.F.Equals(F)) return T; }
+                foreach (var T in Array) if ((T.Text.CompareTo(S) == 0)) { if (T.F.Equals(F) && (T.C == C) && (T.Size == layoutRectangle.Size) && (T.SF == SF)) return T; }
             }
             
             var Img = new Bitmap(Convert.ToInt32(layoutRectangle.Width + 0.99f), Convert.ToInt32(layoutRectangle.Height + 0.99f), System.Drawing.Imaging.PixelFormat.Format32bppArgb);
@@ -187,11 +184,11 @@ namespace LaserMeter.Controls.MyGraphics
                 g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
                 // An opaque white background, unlike the transparent one for point-placed text.
                 g.Clear(Color.White);
-                g.DrawString(S, F, new SolidBrush(C), new RectangleF(0, 0, layoutRectangle.Width, layoutRectangle.Height), SF);
+                using (var B = new SolidBrush(C)) g.DrawString(S, F, B, new RectangleF(0, 0, layoutRectangle.Width, layoutRectangle.Height), SF);
             }
 
             var Texture = new BitmapTexture(Img);
-            var NT = new StringTexture(S, F, Texture);
+            var NT = new StringTexture(S, F, Texture) { C = C, Size = layoutRectangle.Size, SF = SF };
             lock (Strings) { Strings.Add(NT); }
             return NT;
         }

@@ -80,14 +80,13 @@ namespace LaserMeter.Controls.MyGraphics
 		public override void Clear(Color C) { G.Clear(C); }
 		public override void DrawRectangle(Pen P, float X, float Y, float W, float H) { G.DrawRectangle(P, X, Y, W, H); }
 		/// <summary>
-		/// A new SolidBrush is made on every fill and text call and is never disposed here. Its
-		/// handle lasts until finalization.
+		/// A new SolidBrush is made for every fill and text call and disposed after it.
 		/// </summary>
-		public override void FillRectangle(Color C, float X, float Y, float W, float H) { G.FillRectangle(new SolidBrush(C), X, Y, W, H); }
+		public override void FillRectangle(Color C, float X, float Y, float W, float H) { using (var B = new SolidBrush(C)) G.FillRectangle(B, X, Y, W, H); }
 		public override void DrawLine(Pen P, float XF, float YF, float XT, float YT) { G.DrawLine(P, XF, YF, XT, YT); }
 		public override SizeF MeasureString(string Text, Font F) { return G.MeasureString(Text, F); }
-		public override void DrawString(string Text, Font F, Color C, RectangleF layoutRectangle, StringFormat SF) { G.DrawString(Text, F, new SolidBrush(C), layoutRectangle, SF); }
-		public override void DrawString(string Text, Font F, Color C, PointF org) { G.DrawString(Text, F, new SolidBrush(C), org); }
+		public override void DrawString(string Text, Font F, Color C, RectangleF layoutRectangle, StringFormat SF) { using (var B = new SolidBrush(C)) G.DrawString(Text, F, B, layoutRectangle, SF); }
+		public override void DrawString(string Text, Font F, Color C, PointF org) { using (var B = new SolidBrush(C)) G.DrawString(Text, F, B, org); }
 		public override void DrawImage(Bitmap I, Point P) { G.DrawImage(I, P); }
 	}
 }

@@ -358,7 +358,7 @@ namespace LaserMeter.Controls.Renderer
                         var txt = getPowerText(step, dt);
 
                         // Ticks lying exactly on these two positions are skipped.
-                        if (yc.HasValue && yc != GraphRect.Top + DataPaddingBottom &&
+                        if (yc.HasValue && yc != GraphRect.Top + DataPaddingTop &&
                             yc != GraphRect.Bottom - DataPaddingBottom)
                             result.Add(new TickHolder((float)yc.Value, dt, txt));
 
@@ -466,6 +466,7 @@ namespace LaserMeter.Controls.Renderer
                         G.DrawString(i.Name, mFont, Color.Black, new PointF(px, GraphRect.Bottom - sz.Height + 5));
                 }
             }
+            p.Dispose();
         }
 
         protected void DrawPowerTicks(Graph G)
@@ -476,6 +477,7 @@ namespace LaserMeter.Controls.Renderer
                 G.DrawLine(p, GraphRect.Left, i.X, GraphRect.Right, i.X);
                 if (mShowLabels) G.DrawString(i.Name, mFont, Color.Black, new PointF(GraphRect.Left + 5, i.X + 3));
             }
+            p.Dispose();
         }
 
         protected bool isLocked() => mLockRedraw;

@@ -1178,7 +1178,13 @@ namespace LaserMeter
             if (Autolog)
             {
                 string FN = Cfg.GetParam("path") + "\\" + DateTime.Now.ToString("yyyyMMdd_HHmmss") + ".txt";
-                SaveSamplesToText(FN);
+                try
+                {
+                    SaveSamplesToText(FN);
+                } catch (Exception E)
+                {
+                    MessageBox.Show(E.Message, "Error");
+                }
             }
         }
 

@@ -30,9 +30,9 @@ namespace LaserMeter
         /// <summary>
         /// In mW; a value outside the field's range is held to it.
         /// </summary>
-        public int Power
+        public long Power
         {
-            get { return Convert.ToInt32(nPower.Value); }
+            get { return Convert.ToInt64(nPower.Value); }
             set { nPower.Value = Math.Max(nPower.Minimum, Math.Min(nPower.Maximum, value)); }
         }
 

@@ -88,7 +88,7 @@ namespace LaserMeter
             // MaxPower times ten to the Precision, shown as milliwatts up to 1000 and as whole
             // watts above. For example, 5 and 3 give 5000, shown as "5 W", and 1500 shows "1 W"
             // because of integer division.
-            int Value = Convert.ToInt32(Convert.ToInt32(nMaxPower.Value) * Math.Pow(10d, Convert.ToInt32(nPrecision.Value)));
+            long Value = Convert.ToInt64(Convert.ToInt32(nMaxPower.Value) * Math.Pow(10d, Convert.ToInt32(nPrecision.Value)));
             if (Value > 1000)
             {
                 lPowerUnit.Text = String.Format("{0} {1}", Value / 1000, Watt);
@@ -137,7 +137,8 @@ namespace LaserMeter
                 // Read back right after writing so CheckParams compares what the device actually
                 // stored.
                 ADCCal ReadCal = mL.getADCCalibration();
-                CheckParams(ReadCal);
+                if (ReadCal != null) CheckParams(ReadCal);
+                else ShowError("No available device");
             }
             else
             {

@@ -212,6 +212,12 @@ namespace LaserMeter
     {
       WLCal c = mL.getWavelengthCalibration();
 
+      if (c == null)
+      {
+        ShowError("No available device");
+        return;
+      }
+
       List<string> Errors = new List<string>();
 
       // Reported indices are zero-based. For example, a mismatch in the third editor appears as
@@ -387,6 +393,14 @@ namespace LaserMeter
             if (N < prevN)
             {
               ShowError(InvalidFileError + $": WL[{N}] < WL[{prevN}]");
+
+              return;
+            }
+
+            // A coefficient the editors cannot hold is rejected before any slot changes.
+            if (L < mK[0].Minimum || L > mK[0].Maximum)
+            {
+              ShowError(InvalidFileError + $": {L}");
 
               return;
             }

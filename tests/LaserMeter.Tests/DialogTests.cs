@@ -144,6 +144,24 @@ namespace LaserMeter.Tests
                     App.Get<Button>(S, "bClose").PerformClick();
                 });
                 Assert.Contains("Parameter Precision readed from device [4] differs with writed [3]", Errors.Single());
+
+                Assert.Empty(App.Modal(() => App.Click(F, "mInfoServiceADC_Click"), S =>
+                {
+                    App.Get<NumericUpDown>(S, "nMaxPower").Value = 5000;
+                    App.Get<NumericUpDown>(S, "nPrecision").Value = 6;
+                    Assert.Equal("5000000 W", App.Get<Label>(S, "lPowerUnit").Text);
+                    App.Get<Button>(S, "bWrite").PerformClick();
+                    App.Get<Button>(S, "bClose").PerformClick();
+                }));
+                Assert.Equal(5000000d, GraphOf(F).MaxPower);
+
+                App.Get<GenericHid.HidDevice>(App.Get<object>(F, "mHid"), "Dev").Close();
+                Errors = App.Modal(() => App.Click(F, "mInfoServiceADC_Click"), S =>
+                {
+                    App.Get<Button>(S, "bWrite").PerformClick();
+                    App.Get<Button>(S, "bClose").PerformClick();
+                });
+                Assert.Contains("No available device", Errors.Single());
             }
             finally { App.Close(F); }
         }
@@ -175,6 +193,14 @@ namespace LaserMeter.Tests
                     App.Get<Button>(W, "bCancel").PerformClick();
                 }));
                 Assert.Equal(new[] { "Wavelength\tCoefficient", "532\t20", "660\t15", "1550\t7" }, File.ReadAllLines(Exported));
+
+                App.Get<GenericHid.HidDevice>(App.Get<object>(F, "mHid"), "Dev").Close();
+                var Errors = App.Modal(() => App.Click(F, "mInfoServiceWavelength_Click"), W =>
+                {
+                    App.Get<Button>(W, "bWrite").PerformClick();
+                    App.Get<Button>(W, "bCancel").PerformClick();
+                });
+                Assert.Contains("No available device", Errors.Single());
             }
             finally { App.Close(F); }
         }
@@ -192,12 +218,15 @@ namespace LaserMeter.Tests
                     App.Call(W, "ImportCalibrations", Bad);
                     File.WriteAllLines(Bad, new[] { "Wavelength\tCoefficient", "808\t1", "532\t2" });
                     App.Call(W, "ImportCalibrations", Bad);
+                    File.WriteAllLines(Bad, new[] { "Wavelength\tCoefficient", "532\t1", "808\t40000" });
+                    App.Call(W, "ImportCalibrations", Bad);
                     Assert.Equal("0:", App.Get<Label[]>(W, "mW")[0].Text);
                     App.Get<Button>(W, "bCancel").PerformClick();
                 });
-                Assert.Equal(2, Errors.Count);
+                Assert.Equal(3, Errors.Count);
                 Assert.Contains("Invalid file format", Errors[0]);
                 Assert.Contains("Invalid file format: WL[532] < WL[808]", Errors[1]);
+                Assert.Contains("Invalid file format: 40000", Errors[2]);
             }
             finally { App.Close(F); }
         }

@@ -21,7 +21,7 @@ namespace LaserMeter.Protocol
         private object mPollLocker = new object();
         private bool mRunning = false;
         private int mWavelength = 500;
-        private int mSelectedPower = 0;
+        private long mSelectedPower = 0;
         private ADCCal mCal = null;
 
         public Laser(Connection C)
@@ -49,19 +49,19 @@ namespace LaserMeter.Protocol
         /// when the calibration can't be read. The calibration last read is reused, so the
         /// progress bar does not query the meter on every sample.
         /// </summary>
-        public int FullPower
+        public long FullPower
         {
             get
             {
                 ADCCal C = mCal ?? getADCCalibration();
-                return C != null ? Convert.ToInt32(C.MaxPower * Math.Pow(10d, C.Precision)) : 0;
+                return C != null ? Convert.ToInt64(C.MaxPower * Math.Pow(10d, C.Precision)) : 0;
             }
         }
 
         /// <summary>
         /// Upper end of the progress bar in mW; the full range until one is chosen.
         /// </summary>
-        public int SelectedPower
+        public long SelectedPower
         {
             get { return mSelectedPower > 0 ? mSelectedPower : FullPower; }
             set { mSelectedPower = value; }

@@ -384,7 +384,7 @@ namespace LaserMeter
             this.mParamsWavelengthSpecify.Name = "mParamsWavelengthSpecify";
             this.mParamsWavelengthSpecify.Size = new System.Drawing.Size(142, 22);
             this.mParamsWavelengthSpecify.Text = "Specify...";
-            this.mParamsWavelengthSpecify.Click += new System.EventHandler(this.mPramsWavelengthSpecify_Click);
+            this.mParamsWavelengthSpecify.Click += new System.EventHandler(this.mParamsWavelengthSpecify_Click);
             // 
             // mParamsWavelength
             // 
@@ -405,7 +405,7 @@ namespace LaserMeter
             this.mParamsPeriod.Size = new System.Drawing.Size(167, 22);
             this.mParamsPeriod.Text = "Measuring period";
             this.mParamsPeriod.Visible = false;
-            this.mParamsPeriod.DropDownOpening += new System.EventHandler(this.mPararmsMeasuringPeriod_DropDownOpening);
+            this.mParamsPeriod.DropDownOpening += new System.EventHandler(this.mParamsPeriod_DropDownOpening);
             // 
             // mParamsPeriod10
             // 
@@ -500,7 +500,7 @@ namespace LaserMeter
             this.mParamsChannelCh1.Size = new System.Drawing.Size(127, 22);
             this.mParamsChannelCh1.Tag = "0";
             this.mParamsChannelCh1.Text = "Channel 1";
-            this.mParamsChannelCh1.Click += new System.EventHandler(this.channel1ToolStripMenuItem_Click);
+            this.mParamsChannelCh1.Click += new System.EventHandler(this.mParamsChannelItem_Click);
             // 
             // mParamsChannelCh2
             // 
@@ -508,7 +508,7 @@ namespace LaserMeter
             this.mParamsChannelCh2.Size = new System.Drawing.Size(127, 22);
             this.mParamsChannelCh2.Tag = "1";
             this.mParamsChannelCh2.Text = "Channel 2";
-            this.mParamsChannelCh2.Click += new System.EventHandler(this.channel1ToolStripMenuItem_Click);
+            this.mParamsChannelCh2.Click += new System.EventHandler(this.mParamsChannelItem_Click);
             // 
             // mParamsChannelCh3
             // 
@@ -516,7 +516,7 @@ namespace LaserMeter
             this.mParamsChannelCh3.Size = new System.Drawing.Size(127, 22);
             this.mParamsChannelCh3.Tag = "2";
             this.mParamsChannelCh3.Text = "Channel 3";
-            this.mParamsChannelCh3.Click += new System.EventHandler(this.channel1ToolStripMenuItem_Click);
+            this.mParamsChannelCh3.Click += new System.EventHandler(this.mParamsChannelItem_Click);
             // 
             // mParamsChannelCh4
             // 
@@ -524,7 +524,7 @@ namespace LaserMeter
             this.mParamsChannelCh4.Size = new System.Drawing.Size(127, 22);
             this.mParamsChannelCh4.Tag = "3";
             this.mParamsChannelCh4.Text = "Channel 4";
-            this.mParamsChannelCh4.Click += new System.EventHandler(this.channel1ToolStripMenuItem_Click);
+            this.mParamsChannelCh4.Click += new System.EventHandler(this.mParamsChannelItem_Click);
             // 
             // mParamsAutoscale
             // 
@@ -716,7 +716,7 @@ namespace LaserMeter
             this.mWavelengthSpecify.Name = "mWavelengthSpecify";
             this.mWavelengthSpecify.Size = new System.Drawing.Size(148, 22);
             this.mWavelengthSpecify.Text = "Specify...";
-            this.mWavelengthSpecify.Click += new System.EventHandler(this.mPramsWavelengthSpecify_Click);
+            this.mWavelengthSpecify.Click += new System.EventHandler(this.mParamsWavelengthSpecify_Click);
             // 
             // tUpdate
             // 
@@ -1527,12 +1527,12 @@ namespace LaserMeter
             Wavelen.ShowDialog();
         }
 
-        private void channel1ToolStripMenuItem_Click(object sender, EventArgs e)
+        private void mParamsChannelItem_Click(object sender, EventArgs e)
         {
 
         }
 
-        private void mPararmsMeasuringPeriod_DropDownOpening(object sender, EventArgs e)
+        private void mParamsPeriod_DropDownOpening(object sender, EventArgs e)
         {
 
         }
@@ -1752,7 +1752,7 @@ namespace LaserMeter
         /// <summary>
         /// Unlike SelectWavelength, this neither saves the value to config nor updates bWL's text.
         /// </summary>
-        private void mPramsWavelengthSpecify_Click(object sender, EventArgs e)
+        private void mParamsWavelengthSpecify_Click(object sender, EventArgs e)
         {
             fWavelength fmWL = new fWavelength(Languages);
             fmWL.Wavelength = mL.Wavelength;

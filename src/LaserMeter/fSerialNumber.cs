@@ -34,7 +34,7 @@ namespace LaserMeter
             Localize(Lang);
         }
 
-        private void fPower_Load(object sender, EventArgs e)
+        private void fSerialNumber_Load(object sender, EventArgs e)
         {
             // Without device info the text box keeps its designer text.
             DeviceInfo Dev = Lsr.GetDeviceInfo();
@@ -51,7 +51,7 @@ namespace LaserMeter
             bOk.Enabled = Lsr.Connected;
         }
 
-        private void fWavelength_KeyPress(object sender, KeyPressEventArgs e)
+        private void fSerialNumber_KeyPress(object sender, KeyPressEventArgs e)
         {
             // KeyPreview is set, so the form sees keys before the focused control: Enter presses
             // OK, Escape (27) presses Cancel.
@@ -236,8 +236,8 @@ namespace LaserMeter
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.Name = "fSerialNumber";
-            this.Load += new System.EventHandler(this.fPower_Load);
-            this.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.fWavelength_KeyPress);
+            this.Load += new System.EventHandler(this.fSerialNumber_Load);
+            this.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.fSerialNumber_KeyPress);
             this.ResumeLayout(false);
             this.PerformLayout();
 

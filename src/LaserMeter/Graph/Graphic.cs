@@ -264,7 +264,7 @@ namespace LaserMeter.Graph
 					Items[i] = 0;
 			}
 			int Counter = 0;
-			double Average = 0;
+			double Sum = 0;
 			double[] Items = new double[WindowSize];
 			int Index = 0;
 			public void Add(double Value)
@@ -272,11 +272,11 @@ namespace LaserMeter.Graph
 				Counter++;
 
 				// The value being overwritten leaves the sum before the new one joins it.
-				Average -= Items[Index];
+				Sum -= Items[Index];
 
 				Items[Index] = Value;
 
-				Average += Value;
+				Sum += Value;
 
 				if (Index < WindowSize - 1)
 					Index++;
@@ -289,7 +289,7 @@ namespace LaserMeter.Graph
 			/// Always divides by WindowSize, so unfilled slots count as zero: three values of 5.0
 			/// give 1.5.
 			/// </summary>
-			public double Value { get => Average / WindowSize; }
+			public double Value { get => Sum / WindowSize; }
 		};
 		#endregion
 	}

@@ -98,9 +98,9 @@ namespace LaserMeter.Controls.PartedObject
                 int mX = mXDragLast - mXDrag;
                 // Converts pixels to seconds using the span captured at mouse down. For example,
                 // 100 px on a 500 px wide plot with a 10 s window gives 2 s.
-                double mFloat = mX * mVisibleDrag / GR.GraphRect.Width;
+                double mShift = mX * mVisibleDrag / GR.GraphRect.Width;
                 double mMax = mGraphicData.TotalTime() / 1000.0;
-                double mFrom = mFromTimeDrag - mFloat;
+                double mFrom = mFromTimeDrag - mShift;
                 if (mFrom < 0) { mFrom = 0; }
                 double mTo = mFrom + mVisibleDrag;
                 // Clamps at the end of the data while keeping the window width. If the data is

@@ -891,7 +891,7 @@ namespace LaserMeter
         /// SelectedPower divided by 1000. For example, 2000 gives 2, the same units as the power
         /// value computed in MG_GraphUpdated.
         /// </summary>
-        private double ProgressBarMax => (double)(mL.SelectedPower) / 1000d;
+        private double ProgressBarMax => mL.SelectedPower / 1000d;
         #region Constructors
         public fMain()
         {
@@ -1012,7 +1012,7 @@ namespace LaserMeter
             if (bSetZero.Enabled==false && mSamples.Count>16) CheckButtons();
             // Example: with SelectedPower 2000, ProgressBarMax is 2. An average 1,500,000 above
             // the zero offset gives p = 1.5 and a progress of 0.75.
-            var p = (double)(mAvg.Average - mZeroOffset) / 1e6;
+            var p = (mAvg.Average - mZeroOffset) / 1e6;
             baseGraphControl1.ProgressValue = p / ProgressBarMax;
             baseGraphControl1.Power = p;
             Log.WriteLine(4,"MG_GraphUpdated();");
@@ -1084,7 +1084,6 @@ namespace LaserMeter
             {
                 AutoRestart = true;
             }
-            string s = GetText("Disconnected");
             LocalizeBars();
             Stop();
             CheckButtons();

@@ -67,14 +67,14 @@ namespace G3D.Scripts
                     double x2 = x + rb * System.Math.Sin(2 * i * System.Math.PI / nph) * System.Math.Cos(2 * j * System.Math.PI / nks);
                     double y2 = y + rb * System.Math.Sin(2 * j * System.Math.PI / nks);
                     SetNormal(z - r, x2 - x, y2 - y);
-                    GL.TexCoord2((double)i / (double)nph, (double)j / (double)nks);
+                    GL.TexCoord2((double)i / nph, (double)j / nks);
                     GL.Vertex3(z, x2, y2);
 
                     z = r + rb * System.Math.Cos(2 * i * System.Math.PI / nph) * System.Math.Cos(2 * (j + 1) * System.Math.PI / nks);
                     x2 = x + rb * System.Math.Sin(2 * i * System.Math.PI / nph) * System.Math.Cos(2 * (j + 1) * System.Math.PI / nks);
                     y2 = y + rb * System.Math.Sin(2 * (j + 1) * System.Math.PI / nks);
                     SetNormal(z - r, x2 - x, y2 - y);
-                    GL.TexCoord2((double)i / (double)nph, (double)(j + 1) / (double)nks);
+                    GL.TexCoord2((double)i / nph, (double)(j + 1) / nks);
                     GL.Vertex3(z, x2, y2);
                 }
 
@@ -102,7 +102,7 @@ namespace G3D.Scripts
                     double z = r * System.Math.Cos(j * System.Math.PI / ny);
 
                     SetNormal(x, y, z);
-                    GL.TexCoord2((double)i / (double)nx, (double)j / (double)ny);
+                    GL.TexCoord2((double)i / nx, (double)j / ny);
                     GL.Vertex3(x, y, z);
 
                     x = r * System.Math.Sin((j + 1) * System.Math.PI / ny) * System.Math.Cos(2 * i * System.Math.PI / nx);
@@ -110,7 +110,7 @@ namespace G3D.Scripts
                     z = r * System.Math.Cos((j + 1) * System.Math.PI / ny);
 
                     SetNormal(x, y, z);
-                    GL.TexCoord2((double)i / (double)nx, (double)(j + 1) / (double)ny);
+                    GL.TexCoord2((double)i / nx, (double)(j + 1) / ny);
                     GL.Vertex3(x, y, z);
                 }
                 GL.End();

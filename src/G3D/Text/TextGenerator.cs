@@ -74,7 +74,7 @@ namespace G3D.Text
 
                 GraphicsPath Path = new GraphicsPath();
                 using (StringFormat Format = new StringFormat())
-                    Path.AddString(Text, mFont.FontFamily, (int)(0), mFont.Height * 0.91f, new Point(Convert.ToInt32(OutlineWidth), Convert.ToInt32(OutlineWidth)), Format);
+                    Path.AddString(Text, mFont.FontFamily, (int)FontStyle.Regular, mFont.Height * 0.91f, new Point(Convert.ToInt32(OutlineWidth), Convert.ToInt32(OutlineWidth)), Format);
 
                 G.CompositingMode = System.Drawing.Drawing2D.CompositingMode.SourceOver;
 

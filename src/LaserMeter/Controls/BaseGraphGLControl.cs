@@ -240,11 +240,7 @@ namespace LaserMeter.Controls
 
 			Inited = true;
 		}
-		/// <summary>
-		/// Declared with new, so it hides the base method for calls made through this type, such as
-		/// the one in OnResize.
-		/// </summary>
-		public new void SetupViewport()
+		public void SetupViewport()
 		{
 			if (!Inited)
 				return;

@@ -70,7 +70,6 @@ namespace LaserMeter.Graph
 			{
 				if (--mCountdown == 0)
 				{
-					int c = mSamples.Count;
 					mCountdown = mReductionFactor;
 					mFiltered.Add(CalcAveragePoint(mSamples, i - mReductionFactor + 1, i));
 				}

@@ -28,7 +28,7 @@ namespace LaserMeter.Graph
 			iPow = Power < YMin ? YMin : iPow;
 
 			double PosX = X + W * 1.0F * ((double)(TimeMs - From)) / (To - From);
-			double PosY = Y + H - H * (((double)(iPow - YMin)) / (YMax - YMin));
+			double PosY = Y + H - H * ((iPow - YMin) / (YMax - YMin));
 
 
 			return new PointF(Convert.ToSingle(PosX), Convert.ToSingle(PosY));

@@ -134,7 +134,6 @@ namespace LaserMeter.Link
         void ThreadProc()
         {
             int time = 0;
-            DateTime LastReadTime = DateTime.Now;
             System.Diagnostics.Debug.WriteLine("ThreadProc started");
 
             // Calibration is read once per run, so setADCCalibration takes effect only on the next
@@ -146,9 +145,6 @@ namespace LaserMeter.Link
             {
                 try
                 {
-                    DateTime CurTime = DateTime.Now;
-                    TimeSpan delta = CurTime - LastReadTime;
-
                     // Value = 10^Precision × generator output. With Precision 4 and output 5 this
                     // gives 50000. A negative output makes Convert.ToUInt64 throw, which ends the
                     // loop.
@@ -158,7 +154,6 @@ namespace LaserMeter.Link
                         mPower.Enqueue(S);
                     }
 
-                    LastReadTime = DateTime.Now;
                     // Sample time advances by Period per sample, regardless of the 100 ms sleep
                     // below.
                     time += ms;

@@ -208,7 +208,6 @@ namespace LaserMeter.Link
         void ThreadProc()
         {
             int time = 0;
-            DateTime LastReadTime = DateTime.Now;
             System.Diagnostics.Debug.WriteLine("ThreadProc started");
             // Pauses 100 ms after the start command before the first read.
             Thread.Sleep(100);
@@ -259,7 +258,6 @@ namespace LaserMeter.Link
                             else Skip = 0;
                         }
 
-                        LastReadTime = DateTime.Now;
                         // time also advances for skipped packets. With Period 100, the first
                         // queued sample is stamped 500 ms.
                         if (ms != 0) time += ms;

@@ -147,7 +147,6 @@ namespace LaserMeter.Controls.MyGraphics
                 foreach (var T in Array) if ((T.Text.CompareTo(S) == 0) && (T.F == F) && (T.C == C) && T.Size.IsEmpty) return T;
             }
 
-            var NewF = new Font(F.FontFamily, F.Size, FontStyle.Regular);
             // Adding 0.99 before rounding makes a fractional size grow by almost one pixel, e.g.
             // 40.3 becomes 41, so glyphs are not clipped.
             var Measured = G.MeasureString(S, F);

@@ -182,7 +182,7 @@ namespace LaserMeter.Controls.Renderer
 
         public void UpdateTimeParams()
         {
-            var gw = (double)getGraphWidth();
+            var gw = getGraphWidth();
             // Seconds per pixel. A zero width yields 0 instead of dividing by zero.
             mDiffTimeByWidth = gw == 0 ? 0 : (mToTime - mFromTime) / gw;
         }
@@ -210,7 +210,7 @@ namespace LaserMeter.Controls.Renderer
 
         protected double getRawTime(int X)
         {
-            var gw = (double)getGraphWidth();
+            var gw = getGraphWidth();
             var rt = mFromTime + ((gw > 0 ? (mToTime - mFromTime) * (X - GraphRect.Left) / gw : 0));
             return rt;
         }
@@ -235,7 +235,7 @@ namespace LaserMeter.Controls.Renderer
         /// </summary>
         protected double? getXCoordinate(double Time)
         {
-            var gw = (double)getGraphWidth();
+            var gw = getGraphWidth();
             if (Time < mFromTime) return null;
             else if (Time > mToTime) return null;
             else if (gw == 0) return null;

@@ -64,7 +64,7 @@ namespace LaserMeter {
             return Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "\\PowerMeterData\\";
         }
 
-        protected void CheckParams() {
+        public void CheckParams() {
             // A saved path that no longer exists reverts to the default.
             string Key = GetParam("path");
             if ( Key != null ) {

@@ -923,7 +923,7 @@ namespace LaserMeter
         {
             // ResetConfig must be set before the form loads. When it is set, the stored config is
             // skipped and defaults are used.
-            if (!ResetConfig) Cfg.Load();
+            if (!ResetConfig) Cfg.Load(); else Cfg.CheckParams();
             AutodetectLang();
             LaserInit();
             InitMenu();

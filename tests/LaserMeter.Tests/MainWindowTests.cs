@@ -22,6 +22,8 @@ namespace LaserMeter.Tests
                 Assert.Equal("500 nm", GraphOf(F).Wavelength);
                 Assert.True(App.Get<Button>(F, "bStart").Visible);
                 Assert.False(App.Get<ToolStripMenuItem>(F, "mInfoService").Available);
+                App.Click(F, "mParamsGraphModeMarkers_Click");
+                Assert.Contains("graphmode=markers", File.ReadAllLines(App.ConfigFile));
             }
             finally { App.Close(F); }
         }
